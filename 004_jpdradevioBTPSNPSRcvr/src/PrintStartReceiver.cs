@@ -85,8 +85,9 @@ namespace jp.dradevio.BT.PSN.PSRcvr
 		protected static void OnPrintStart(PrintStartEventArgs e)
 		{
 			// Does nothing when no handler is attached.
-			if(PrintStart != null){
-				PrintStart(e);
+			PrintStartEventHandler handler = PrintStart;
+			if(handler != null){
+				handler(e);
 			}
 		}
 	}
