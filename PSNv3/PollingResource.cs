@@ -12,7 +12,7 @@ namespace PSNv3
 		private ReaderWriterLock rwLockHistory = new ReaderWriterLock();
 		private ReaderWriterLock rwLockList = new ReaderWriterLock();
 		
-		private cGetJobhistoryListOPData jobHistroyListPolling = new cGetJobhistoryListOPData();
+		private cGetJobhistoryListOPData jobHistoryListPolling = new cGetJobhistoryListOPData();
 		private cGetJobListOPData activeJobListPolling = new cGetJobListOPData();
 
 		
@@ -33,17 +33,17 @@ namespace PSNv3
 
 				// JobID 0 means the device ID is unknown, so the match falls back to DriverJobID;
 				// the first match wins.
-				for (int i = 0; i < jobHistroyListPolling.JobhistoryList.ArraySize; ++i)
+				for (int i = 0; i < jobHistoryListPolling.JobhistoryList.ArraySize; ++i)
 				{
 					if ( jobInfo.JobID != 0 )
 					{
-						if ( jobHistroyListPolling.JobhistoryList.JobHistory[i].JobID == jobInfo.JobID )
+						if ( jobHistoryListPolling.JobhistoryList.JobHistory[i].JobID == jobInfo.JobID )
 						{
-							jobHistory = jobHistroyListPolling.JobhistoryList.JobHistory[i];
+							jobHistory = jobHistoryListPolling.JobhistoryList.JobHistory[i];
 							exist = true;
 
 							// PathPreferDecision===>
-							if (jobHistroyListPolling.JobhistoryParaInf.JobHistory[i].PaperOutput != 0)
+							if (jobHistoryListPolling.JobhistoryParaInf.JobHistory[i].PaperOutput != 0)
 							{
 								break;
 							}
@@ -67,13 +67,13 @@ namespace PSNv3
 					}
 					else
 					{
-						if ( jobHistroyListPolling.JobhistoryList.JobHistory[i].KindOfJob.JobDetail.DriverJobID == jobInfo.DriverJobID )
+						if ( jobHistoryListPolling.JobhistoryList.JobHistory[i].KindOfJob.JobDetail.DriverJobID == jobInfo.DriverJobID )
 						{
-							jobHistory = jobHistroyListPolling.JobhistoryList.JobHistory[i];
+							jobHistory = jobHistoryListPolling.JobhistoryList.JobHistory[i];
 							exist = true;
 
 							// PathPreferDecision===>
-							if (jobHistroyListPolling.JobhistoryParaInf.JobHistory[i].PaperOutput != 0)
+							if (jobHistoryListPolling.JobhistoryParaInf.JobHistory[i].PaperOutput != 0)
 							{
 								break;
 							}
@@ -112,7 +112,7 @@ namespace PSNv3
 			{
 				rwLockHistory.AcquireWriterLock(timeout);
 
-				jobHistroyListPolling = history;
+				jobHistoryListPolling = history;
 			}
 			finally
 			{
