@@ -73,22 +73,18 @@ namespace GPSNConverterV1toV3Start
         }
         static private bool WriteTempValue()
         {
-            bool existed = false;
-
             // CreateSubKey opens the temp key if it already exists, so each run overwrites both
             // values there.
             RegistryKey reg = Registry.CurrentUser.CreateSubKey(_TEMPPATH);
             if (reg == null)
                 return false;
 
-            existed = true;
-
             // Values are written as boxed ints, so they are stored as DWORDs.
             reg.SetValue(Key_Popup, notifyValue);
             reg.SetValue(Key_TopMost, ForwordValue);
 
             reg.Close();
-            return existed;
+            return true;
         }
 
         /// <summary>

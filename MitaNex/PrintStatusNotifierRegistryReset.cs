@@ -94,7 +94,6 @@ namespace MitaNex
 		private static bool ExistRegistory()
 		{
 			//  レジストリ環境の確認
-			bool bResult = false;
 
 			RegistryKey reg = Registry.CurrentUser.OpenSubKey(RegPath, false);
 			if(reg == null)
@@ -103,7 +102,6 @@ namespace MitaNex
 				return false;
 			}
 
-			bResult = true;
 			reg.Close();
 
 			reg = Registry.CurrentUser.OpenSubKey(_TEMPPATH, false);
@@ -113,10 +111,9 @@ namespace MitaNex
 				return false;
 			}
 
-			bResult = true;
 			reg.Close();
 
-			return bResult;
+			return true;
 		}
 
 		private static void SetTempValue()
@@ -142,7 +139,6 @@ namespace MitaNex
 		private static bool WriteTempValue()
 		{
 			//   テンポラリの値を書き出す
-			bool bResult = false;
 
 			RegistryKey reg = Registry.CurrentUser.OpenSubKey(RegPath, true);
 			if(reg == null)
@@ -151,7 +147,6 @@ namespace MitaNex
 				return false;
 			}
 
-			bResult = true;
 			// An int argument is stored as a REG_DWORD, matching the cast used when reading.
 			reg.SetValue(Key_Popup, notifyValue);
 
@@ -159,7 +154,7 @@ namespace MitaNex
 
 			reg.Close();
 
-			return bResult;
+			return true;
 		}
 
 		private static bool GetIntToReg(string path, string entry, ref int intvalue)
