@@ -26,11 +26,11 @@ namespace GPSNConverterV1toV3Start
             {
                 if (Environment.OSVersion.Platform == PlatformID.Win32NT)
                 {
-                    RenameRegistryKey();
+                    BackupRegistryValues();
                 }
                 else
                 {
-                    RenameRegistryKey();
+                    BackupRegistryValues();
                 }
             }
             catch (System.Exception)
@@ -38,7 +38,7 @@ namespace GPSNConverterV1toV3Start
             }
         }
 
-        static private void RenameRegistryKey()
+        static private void BackupRegistryValues()
         {
             // Nothing is written when the old settings key is absent.
             if (ExistRegistory())
